@@ -91,18 +91,18 @@ public class BusSelection : MonoBehaviour {
 				FillBar.value = 1f;
 			}
 		}
-		// Stage 1 refreshes the lock and hides btn, then moves to 2. Stage 2 keeps btn hidden on
-		// every frame.
-		if (PlayerPrefs.GetInt ("UnlockGun") == 1) 
+		// Reads the "UnlockGuns" flag that the gun purchases write. Stage 1 refreshes the lock and
+		// hides btn, then moves to 2. Stage 2 keeps btn hidden on every frame.
+		if (PlayerPrefs.GetInt ("UnlockGuns") == 1) 
 		{
 			
 			SetLock();
 			btn.SetActive(false);
 			
-			PlayerPrefs.SetInt("UnlockGun",2);
+			PlayerPrefs.SetInt("UnlockGuns",2);
 		}
 		
-		if (PlayerPrefs.GetInt ("UnlockGun") == 2) 
+		if (PlayerPrefs.GetInt ("UnlockGuns") == 2) 
 		{
 			
 			

@@ -88,6 +88,7 @@ public class MainMenuScript : MonoBehaviour {
 		{
 			RateUs = GameObject.Find ("RateUs");
 		}
+		ModeSelect = GameObject.Find ("ModeSelect");
 		
 		isMainMenuEnable = true;
 		ExitDialog.SetActive (false);

@@ -11,6 +11,11 @@ public class StoreManager : MonoBehaviour {
     {
         Purchaser.PurchaseSuccessful += ProductPurchased;
     }
+
+	void OnDisable()
+    {
+        Purchaser.PurchaseSuccessful -= ProductPurchased;
+    }
    public void ProductPurchased()
     {
         print("Yo!!");

@@ -19,6 +19,7 @@ static class Play
         typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Random.InitState(seed);
         Driver.Errors.Clear();
+        Driver.QuitRequested = false;
         if (scene != null)
             Driver.Load(scene);
     }
