@@ -12,12 +12,12 @@ using Xunit;
 /// </summary>
 static class Play
 {
-    public static void Fresh(string scene = null, int seed = 1)
+    public static void Fresh(string scene = null)
     {
         Scenes.Register();
         PlayerPrefs.DeleteAll();
         typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        UnityEngine.Random.InitState(seed);
+        UnityEngine.Random.InitState(1);
         Driver.Errors.Clear();
         Driver.QuitRequested = false;
         if (scene != null)
