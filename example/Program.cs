@@ -10,10 +10,13 @@ public static class Program
     {
         Scenes.Register();
         Driver.SceneLoaded += name => Console.WriteLine("scene: " + name);
-        if (args.Length > 0)
-            Driver.Load(args[0]);
-        else
-            Driver.Load(0);
+        int scene = args.Length > 0 ? Driver.IndexOf(args[0]) : 0;
+        if (scene < 0)
+        {
+            Console.WriteLine("no scene " + args[0] + "; the scenes: Loading, MainMenu, VehicleSelection, SelectionScene, Mode1, Mode2, GameScene");
+            return;
+        }
+        Driver.Load(scene);
         string line;
         while (!Driver.QuitRequested && (line = Console.ReadLine()) != null)
         {

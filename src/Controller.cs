@@ -159,6 +159,7 @@ public class Controller : MonoBehaviour
 		if (dialogBox) {
 			dialogBox.SetActive (false);
 		}
+      
 		// The round starts once its state is reset: the enemies wait for this.
 		GameManager.Instance.isGameStart = true;
 	}

@@ -27,6 +27,7 @@ static class Play
     public static void Tap(string name)
     {
         Assert.True(Driver.Tap(name), name + " does not respond");
+        Assert.Empty(Driver.Errors);
     }
 
     public static bool Shown(string name)

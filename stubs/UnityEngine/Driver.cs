@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public static string SceneName { get { return LoadedScene < 0 ? null : scenes[LoadedScene].Key; } }
 
-        internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
+        public static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
 
         internal static void Request(int index, AsyncOperation operation)
         {

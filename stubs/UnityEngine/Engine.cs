@@ -53,7 +53,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { Android }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Application
     {
@@ -146,12 +146,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Every collider is a sphere around its centre.
+    /// Every collider is a sphere around its object's position.
     /// </summary>
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public Vector3 center;
         public float radius = 0.5f;
     }
 
@@ -171,7 +170,7 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             foreach (Collider c in Driver.Active().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled))
             {
-                Vector3 oc = origin - (c.transform.position + c.transform.rotation * c.center);
+                Vector3 oc = origin - c.transform.position;
                 float b = Vector3.Dot(oc, d), inside = oc.sqrMagnitude - c.radius * c.radius, disc = b * b - inside;
                 if (inside <= 0f || disc < 0f)
                     continue;
