@@ -8,7 +8,7 @@ public class iTween
 {
     public enum EaseType { easeOutBounce, easeInOutExpo }
 
-    public enum LoopType { none, pingPong }
+    public enum LoopType { pingPong }
 
     /// <summary>
     /// Names and values in turn; the names are read without regard to case.
