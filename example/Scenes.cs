@@ -283,10 +283,14 @@ public static class Scenes
     {
         T component = g.AddComponent<T>();
         foreach (FieldInfo f in typeof(T).GetFields())
-            if (f.GetValue(component) == null && f.FieldType == typeof(string))
+        {
+            if (f.GetValue(component) != null)
+                continue;
+            if (f.FieldType == typeof(string))
                 f.SetValue(component, "");
-            else if (f.GetValue(component) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false))
+            else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false))
                 f.SetValue(component, Activator.CreateInstance(f.FieldType));
+        }
         return component;
     }
 

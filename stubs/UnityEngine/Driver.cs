@@ -16,15 +16,16 @@ namespace UnityEngine
     public static class Driver
     {
         public const float FrameStep = 0.02f;
-        const int Fixed = 1, Frame = 3, EndOfFrame = 5, Between = 6;
+        const int Fixed = 1, Frame = 2, EndOfFrame = 3;
         const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-        static int frame, phase = Between, pendingScene = -1;
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static int frame, pendingScene = -1;
+        static bool beforeEndOfFrame;
         static AsyncOperation pendingOperation;
         static bool building;
 
@@ -110,20 +111,18 @@ namespace UnityEngine
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
-            phase = 0;
+            beforeEndOfFrame = true;
             RunStarts();
-            Resume(phase = Fixed);
-            phase = 2;
+            Resume(Fixed);
             foreach (MonoBehaviour b in Behaviours())
                 if (b.live && b.started)
                     Call(b, "Update");
-            Resume(phase = Frame);
-            phase = 4;
+            Resume(Frame);
             foreach (MonoBehaviour b in Behaviours())
                 if (b.live)
                     Call(b, "OnGUI");
-            Resume(phase = EndOfFrame);
-            phase = Between;
+            beforeEndOfFrame = false;
+            Resume(EndOfFrame);
             foreach (KeyValuePair<Object, float> d in destroys.Where(d => d.Value <= Time.time + 1e-4f).ToList())
             {
                 destroys.Remove(d);
@@ -261,14 +260,14 @@ namespace UnityEngine
         {
             if (o is GameObject g)
             {
-                foreach (GameObject t in Tree(g).ToList())
+                foreach (GameObject t in Tree(g))
                 {
                     t.destroyed = true;
                     foreach (Component c in t.components)
                         c.destroyed = true;
-                    SyncTree(t);
                     objects.Remove(t);
                 }
+                SyncTree(g);
                 g.transform.parent?.children.Remove(g.transform);
             }
             else if (o is Component c)
@@ -285,7 +284,7 @@ namespace UnityEngine
         /// </summary>
         internal static object Call(MonoBehaviour b, string method)
         {
-            string key = b.GetType().FullName + "." + method;
+            (Type, string) key = (b.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo m))
                 methods[key] = m = b.GetType().GetMethod(method, Methods, null, Type.EmptyTypes, null);
             try
@@ -352,7 +351,7 @@ namespace UnityEngine
             }
             object wait = co.routine.Current;
             co.phase = wait is WaitForFixedUpdate ? Fixed : wait is WaitForEndOfFrame ? EndOfFrame : Frame;
-            co.frame = co.phase == EndOfFrame && phase < EndOfFrame ? frame : frame + 1;
+            co.frame = co.phase == EndOfFrame && beforeEndOfFrame ? frame : frame + 1;
             co.time = wait is WaitForSeconds w ? Time.time + w.seconds : 0f;
             co.operation = wait as AsyncOperation;
             return true;
