@@ -169,7 +169,8 @@ public static class Scenes
         health.maxValue = 150f;
         health.value = 150f;
         GameObject blood = Obj("Blood", controller.FPSCanvas, false);
-        GameObject controls = Obj("Controls", c);
+        GameObject controls = controller.CFCanvas = Obj("Controls", c);
+        controller.MiniMap = Obj("MiniMap", c);
         Btn("Fire", controls, input.down, input.up);
         Btn("Pause", controls, controller.pauseButton);
         GameObject dialog = controller.dialogBox = Obj("DialogBox", c);

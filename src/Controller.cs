@@ -230,8 +230,9 @@ public class Controller : MonoBehaviour
 
 	/// <summary>
 	/// Revive path. Health is only raised when it is zero or below, so a revive never lowers it.
-	/// showDialog hid these texts and buttons, so they are re-enabled for later dialogs.
-	/// IsFirstTime is re-armed so win and loss can fire again.
+	/// showDialog hid these texts and buttons, so they are re-enabled for later dialogs, and the
+	/// round resumes as from the pause dialog, with its HUD back. IsFirstTime is re-armed so win
+	/// and loss can fire again.
 	/// </summary>
 	public void onRewardedVideoCompleted()
 	{
@@ -250,6 +251,7 @@ public class Controller : MonoBehaviour
 		resumeBtnObj.SetActive (true);
 		nextLevelBtn.SetActive (true);
 		dialogBox.SetActive (false);
+		resumeBtn ();
 		IsFirstTime=true;
 	}
 
@@ -395,6 +397,7 @@ public class Controller : MonoBehaviour
 	void pauseGame ()
 	{
 		gameStatus = "pause";
+		GameManager.Instance.pauseStatus = true;
 		showDialog ();
 	}
 	void showDialog ()
@@ -467,6 +470,8 @@ public class Controller : MonoBehaviour
 			CFCanvas.SetActive (false);
 		}
 		dialogBox.SetActive (true);
+		// Time stops once the dialog is in place, so the round waits behind it.
+		StartCoroutine (showDialogafterwait ());
 	}
 
 	public void hideFeedBackBtn ()
@@ -492,6 +497,11 @@ public class Controller : MonoBehaviour
 		if (FPSCanvas) {
 			FPSCanvas.SetActive (true);
 		}
+		if (CFCanvas) {
+			CFCanvas.SetActive (true);
+		}
+		// The pause hid the win and game-over texts and the next button; a later dialog needs them.
+		resetFinalDialog ();
 	}
  
 	public void mainMenuBtn ()

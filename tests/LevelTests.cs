@@ -162,22 +162,30 @@ public class LevelTests
         Play.Tap("Revive");
         Assert.Equal(25, GameManager.Instance.PlayerHealth);
         Assert.False(Play.Shown("DialogBox"));
+        Assert.True(Play.Shown("Kills") && Play.Shown("Fire") && Play.Shown("MiniMap"));
         GameManager.Instance.PlayerHealth = 0;
         Driver.Run(2.1f);
         Assert.True(Play.Shown("DialogBox"));
     }
 
     [Fact]
-    public void PauseShowsTheDialogAndResumeHidesIt()
+    public void PauseStopsTheRoundUntilResumeAndTheWinStillShowsItsText()
     {
         Start("Mode1", 1);
         Assert.Contains("ads: interstitial 2", Play.Output(() => Play.Tap("Pause")));
         Assert.False(Play.Shown("DialogBox"));
         Driver.Run(0.5f);
         Assert.True(Play.Shown("PauseText"));
-        Assert.False(Play.Shown("FPSCanvas"));
+        Assert.False(Play.Shown("FPSCanvas") || Play.Shown("Fire"));
+        Assert.True(Object.FindObjectOfType<Controller>().isGamePaused());
+        int health = GameManager.Instance.PlayerHealth;
+        Driver.Run(20f);
+        Assert.Equal(health, GameManager.Instance.PlayerHealth);
         Play.Tap("ResumeBtn");
         Assert.False(Play.Shown("DialogBox"));
         Assert.True(Play.Shown("FPSCanvas"));
+        Play.Tap("Fire");
+        Driver.Run(2f);
+        Assert.True(Play.Shown("WinText"));
     }
 }

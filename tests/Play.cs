@@ -18,6 +18,7 @@ static class Play
         PlayerPrefs.DeleteAll();
         typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Random.InitState(1);
+        Time.timeScale = 1f;
         Driver.Errors.Clear();
         Driver.QuitRequested = false;
         if (scene != null)
