@@ -11,7 +11,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 		public int enemyLevel;
 		public string shootStyle = "ShootForward";
 		public float rotationSpeed = 5.0f;
-		public float moveSpeed = 2.0f;
+		public float moveSpeed = 0f;
 		public float rotInterpolation = 10.0f;
 		public float shotRange = 100.0f;
 		public float shotDelay = 0.5f;
@@ -178,6 +178,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 								StartCoroutine("AttackPlayer");
 												
 								moveFlag = false;
+								moveSpeed = 0;
 						}
 				}
 		}
@@ -341,6 +342,8 @@ public class TerrorBehaviour1 : MonoBehaviour
 	
 		public void DeadAction ()
 		{	
+				// The other coroutines stop before the death starts, so it is not stopped with them.
+				StopAllCoroutines ();
 				print ("dead anim: " + GetComponent<Animation> ().clip);
 				StartCoroutine (DeathAction());
 		}
@@ -364,8 +367,6 @@ public class TerrorBehaviour1 : MonoBehaviour
 
 				yield return new WaitForSeconds(0.5f);
 		
-				StopAllCoroutines ();
-		
 				if (animName == "SitdownLookAround" || animName == "Fishing" || animName == "IdleFishing" || animName == "IdleSitdownOnce" || animName == "Standup" || animName == "StandupSlowly") {
 						GetComponent<Animation>().CrossFade("SlowmotionDieSitting");
 				}
@@ -379,7 +380,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 						GetComponent<Animation>().CrossFade("SlowmotionDieStanding");
 				}
 				print("current anim: "+GetComponent<Animation>().GetClip("SlowmotionDieStanding"));
-				yield return new WaitForSeconds (GetComponent<Animation>().GetClip("SlowmotionDieStanding").length-0.3f);
+				yield return new WaitForSeconds (GetComponent<Animation>().GetClip("SlowmotionDieStanding").length / GetComponent<Animation>()["SlowmotionDieStanding"].speed - 0.3f);
 				print("after wait");
 				GetComponent<Animation>().enabled = false;
 				this.enabled = false;
@@ -403,7 +404,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 						moveSpeed = 0f;
 				}
 				else if (animName == "ShootStand" || animName == "ShootPos" || animName == "ShootForward") {
-						if (Random.Range(1,2) == 1)
+						if (Random.Range(1,3) == 1)
 							{
 								GetComponent<Animation>().CrossFade("HittedShootPos");
 							}

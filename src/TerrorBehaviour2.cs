@@ -35,7 +35,7 @@ public class TerrorBehaviour2 : MonoBehaviour
 		public string shootStyle = "ShootForward";
 		
 		public float rotationSpeed = 5.0f;
-		public float moveSpeed = 2.0f;
+		public float moveSpeed = 0f;
 		public float rotInterpolation = 10.0f;
 		public float shotRange = 100.0f;
 		public float shotDelay = 0.5f;
@@ -301,6 +301,8 @@ public class TerrorBehaviour2 : MonoBehaviour
 	
 		public void DeadAction ()
 		{	
+				// The other coroutines stop before the death starts, so it is not stopped with them.
+				StopAllCoroutines ();
 				StartCoroutine (DeathAction());
 		}
 
@@ -321,7 +323,6 @@ public class TerrorBehaviour2 : MonoBehaviour
 						}
 				}
 
-				StopAllCoroutines ();
 				if (animName == "SitdownLookAround" || animName == "Fishing" || animName == "IdleFishing" || animName == "IdleSitdownOnce" || animName == "Standup" || animName == "StandupSlowly") {
 						GetComponent<Animation>().CrossFade("SlowmotionDieSitting");
 				}
@@ -362,7 +363,7 @@ public class TerrorBehaviour2 : MonoBehaviour
 						moveSpeed = 0f;
 				}
 				else if (animName == "ShootStand" || animName == "ShootPos" || animName == "ShootForward") {
-						if (Random.Range(1,2) == 1)
+						if (Random.Range(1,3) == 1)
 							{
 								GetComponent<Animation>().CrossFade("HittedShootPos");
 							}

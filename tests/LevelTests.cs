@@ -57,25 +57,32 @@ public class LevelTests
         Assert.Equal(0.342f, aim.x, 3);
     }
 
-    [Fact]
-    public void ABodyShotWoundsWhereAHeadShotKills()
+    [Theory]
+    [InlineData("Mode1")]
+    [InlineData("Mode2")]
+    public void ABodyShotWoundsWhereAHeadShotKills(string mode)
     {
-        Start("Mode1", 1);
+        Start(mode, 1);
         GameObject enemy = Enemy(1, 1);
         Driver.Drag(0f, -40f);
         Play.Tap("Fire");
         Assert.Equal(50, enemy.GetComponent<Status>().hp);
         Assert.Equal(1f, Weight(enemy, "HittedStand", "HittedShootPos"));
         Assert.Equal(0, GameManager.Instance.NumOfEnemiesHit);
+        Driver.Run(1f);
+        Assert.Equal(1f, Weight(enemy, "ShootForward"));
 
-        Driver.Load("Mode1");
+        Driver.Load(mode);
+        Driver.Step();
         enemy = Enemy(1, 1);
         Play.Tap("Fire");
         Assert.Equal(0, enemy.GetComponent<Status>().hp);
-        Assert.Equal("1/1", Play.Find<Text>("Kills").text);
+        Assert.StartsWith("1/", Play.Find<Text>("Kills").text);
         Assert.All(enemy.GetComponentsInChildren<Collider>(), c => Assert.False(c.enabled));
         Driver.Run(0.6f);
         Assert.Equal(1f, Weight(enemy, "SlowmotionDieShooting", "SlowmotionDieStanding"));
+        Driver.Run(1f);
+        Assert.False(enemy.GetComponent<Animation>().enabled);
     }
 
     [Theory]
