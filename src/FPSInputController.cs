@@ -68,7 +68,7 @@ public class FPSInputController : MonoBehaviour
             // -0.2) at the default multiplier.
             FPSmotor.Aim(new Vector2(result.x, -result.y) * TouchSensMult);
 
-            Vector2 result2 = touchMove.OnTouchDirection(false);
+            touchMove.OnTouchDirection(false);
 
             FPSmotor.Jump(CF2Input.GetButton("Jump"));
 

@@ -136,7 +136,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 	
 		void Update ()
 		{
-				slider.value = (float)GameManager.Instance.PlayerHealth;
+				slider.value = GameManager.Instance.PlayerHealth;
 				// Runs once after the game starts: above level 1 the enemy heads along a path,
 				// lower levels shoot from where they stand.
 				if (GameManager.Instance.isGameStart && isFirstTime) {
@@ -201,7 +201,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 				// Aims at a random point within shootAccuracy units of the target; with 1.5 a shot
 				// lands up to 1.5 units off.
 				Vector3 fwd = target.position + (Random.insideUnitSphere * shootAccuracy);
-				GameObject enemyBullet = Instantiate (bullet, shotPos.position, Quaternion.LookRotation (fwd - shotPos.position)) as GameObject;
+				Instantiate (bullet, shotPos.position, Quaternion.LookRotation (fwd - shotPos.position));
 				RaycastHit hit;
 				// Damage in this method comes only from the raycast, and only while isAttackPos is
 				// true; each hit on the Player tag takes 3 health.
@@ -455,7 +455,7 @@ public class TerrorBehaviour1 : MonoBehaviour
 		IEnumerator showBlood()
 		{
 				blood.SetActive(true);
-				slider.value = (float)GameManager.Instance.PlayerHealth;
+				slider.value = GameManager.Instance.PlayerHealth;
 				print ("slider value: " + slider.value);
 				yield return new WaitForSeconds (0.5f);
 				blood.SetActive(false);

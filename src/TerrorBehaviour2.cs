@@ -187,7 +187,7 @@ public class TerrorBehaviour2 : MonoBehaviour
 				// Aims at a random point within shootAccuracy units of the target; with 1.5 a shot
 				// lands up to 1.5 units off.
 				Vector3 fwd = target.position + (Random.insideUnitSphere * shootAccuracy);
-				GameObject enemyBullet = Instantiate (bullet, shotPos.position, Quaternion.LookRotation (fwd - shotPos.position)) as GameObject;
+				Instantiate (bullet, shotPos.position, Quaternion.LookRotation (fwd - shotPos.position));
 				RaycastHit hit;
 				// Only the raycast deals damage, and only while isAttackPos is true: 5 per hit on
 				// the Player tag.
@@ -413,7 +413,7 @@ public class TerrorBehaviour2 : MonoBehaviour
 		IEnumerator showBlood()
 		{
 				blood.SetActive(true);
-				slider.value = (float)GameManager.Instance.PlayerHealth;
+				slider.value = GameManager.Instance.PlayerHealth;
 				yield return new WaitForSeconds (0.5f);
 				blood.SetActive(false);
 				yield return new WaitForSeconds (0.5f);
