@@ -7,8 +7,8 @@ using UnityEngine.Analytics;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Gun selection screen. vehcileNumber is 1-based and activeObjectIdx is 0-based. Left and right
-/// keep vehcileNumber equal to activeObjectIdx + 1.
+/// Gun selection screen. vehicleNumber is 1-based and activeObjectIdx is 0-based. Left and right
+/// keep vehicleNumber equal to activeObjectIdx + 1.
 /// </summary>
 public class BusSelection : MonoBehaviour {
 
@@ -22,7 +22,7 @@ public class BusSelection : MonoBehaviour {
 	/// <summary>
 	/// Static, so it outlives this scene. Start resets it to 1.
 	/// </summary>
-	public static int vehcileNumber;
+	public static int vehicleNumber;
 	public int activeObjectIdx = 0;
 	public Vector3 cameraOffset;
 	public GameObject leftButton;
@@ -123,7 +123,7 @@ public class BusSelection : MonoBehaviour {
 	void Start()
 	{
 		Time.timeScale = 1f;
-		vehcileNumber = 1;
+		vehicleNumber = 1;
 		// Gun 1 is always owned.
 		PlayerPrefs.SetInt ("Vehicle1", 1);
 		SetLock ();
@@ -142,7 +142,7 @@ public class BusSelection : MonoBehaviour {
 		
 		// An unset key reads 0, so that gun counts as locked. Values other than 0 or 1 leave the
 		// buttons unchanged.
-		if (PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehcileNumber) == 1) 
+		if (PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehicleNumber) == 1) 
 		{
 			buyButton.SetActive(false);
 			
@@ -151,10 +151,10 @@ public class BusSelection : MonoBehaviour {
 			price.gameObject.transform.parent.GetComponent<Image>().enabled = false;
 		}
 		
-		else if(PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehcileNumber) == 0)
+		else if(PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehicleNumber) == 0)
 		{
 			// prices is 0-based. Gun 2 shows prices[1].
-			price.text = string.Empty + prices [BusSelection.vehcileNumber-1].ToString()+"$";
+			price.text = string.Empty + prices [BusSelection.vehicleNumber-1].ToString()+"$";
 			price.gameObject.transform.parent.GetComponent<Image>().enabled = true;
 			buyButton.SetActive(true);
 			PlayBtn.SetActive(false);
@@ -165,7 +165,7 @@ public class BusSelection : MonoBehaviour {
 		
 		
 	}
-	void SetSpecsAndGUn()
+	void SetSpecsAndGun()
 	{
 		
 		// Bounded by buses.Length, so specs needs at least that many entries.
@@ -175,7 +175,7 @@ public class BusSelection : MonoBehaviour {
 			specs[i].SetActive(false);
 		}
 		
-		specs [BusSelection.vehcileNumber - 1].SetActive (true);
+		specs [BusSelection.vehicleNumber - 1].SetActive (true);
 		
 	}
 
@@ -187,12 +187,12 @@ public class BusSelection : MonoBehaviour {
 	public void BuyButton()
 	{
 		// The ownership check stops a repeat tap from charging coins twice.
-		if (Preferences.Instance.Coins >= prices [BusSelection.vehcileNumber - 1] && PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehcileNumber) == 0) {
+		if (Preferences.Instance.Coins >= prices [BusSelection.vehicleNumber - 1] && PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehicleNumber) == 0) {
 			buyButton.SetActive (false);
 
-			Preferences.Instance.Coins = Preferences.Instance.Coins - prices [BusSelection.vehcileNumber - 1];
+			Preferences.Instance.Coins = Preferences.Instance.Coins - prices [BusSelection.vehicleNumber - 1];
 			
-			PlayerPrefs.SetInt ("Vehicle" + BusSelection.vehcileNumber, 1);
+			PlayerPrefs.SetInt ("Vehicle" + BusSelection.vehicleNumber, 1);
 			SetLock ();
 			
 						
@@ -209,11 +209,11 @@ public class BusSelection : MonoBehaviour {
 	}
 	public void SelectVehicle()
 	{
-		print ("vehicle num: " + vehcileNumber);
+		print ("vehicle num: " + vehicleNumber);
 		
-		if (PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehcileNumber) == 1) 
+		if (PlayerPrefs.GetInt ("Vehicle" + BusSelection.vehicleNumber) == 1) 
 		{
-			GameManager.Instance.GunSelected = (vehcileNumber);
+			GameManager.Instance.GunSelected = (vehicleNumber);
 			
 			loading.SetActive(true);
 			StartCoroutine(LevelStart());
@@ -241,9 +241,9 @@ public class BusSelection : MonoBehaviour {
 		if (activeObjectIdx == -1) {
 			activeObjectIdx =buses.Length-1;		
 		}
-		vehcileNumber = activeObjectIdx + 1;
+		vehicleNumber = activeObjectIdx + 1;
 		SetLock ();
-		SetSpecsAndGUn ();
+		SetSpecsAndGun ();
 		
 	}
 	
@@ -256,9 +256,9 @@ public class BusSelection : MonoBehaviour {
 		if (activeObjectIdx == buses.Length) {
 			activeObjectIdx = 0;
 		}
-		vehcileNumber = activeObjectIdx + 1;
+		vehicleNumber = activeObjectIdx + 1;
 		SetLock ();
-		SetSpecsAndGUn ();
+		SetSpecsAndGun ();
 	}
 
 }

@@ -9,12 +9,12 @@ public class ConsentScript : MonoBehaviour
 {
 	public string PrivacyPolicyLink; 
 	public string TermConditionsLink;
-	GameObject dilog;
+	GameObject dialog;
 	string TempPrivacyPolicyLink="http://www.studio.example/privacy-policy/";
 	
 	public void Start(){
 		
-		dilog = transform.GetChild (0).gameObject;
+		dialog = transform.GetChild (0).gameObject;
 		// No never writes IsFirsttime, so the dialog returns on the next launch.
 		if(PlayerPrefs.GetInt("IsFirsttime",0)==0){
 
@@ -23,10 +23,10 @@ public class ConsentScript : MonoBehaviour
 			{
 				PrivacyPolicyLink = TempPrivacyPolicyLink;
 			}
-			dilog.SetActive (true);
+			dialog.SetActive (true);
 		} else{
 			
-			dilog.SetActive (false);
+			dialog.SetActive (false);
 			ConsoliAds.Instance.initialize(true);
 			
 			GameAnalytics.Initialize ();
@@ -48,7 +48,7 @@ public class ConsentScript : MonoBehaviour
 		
 		ConsoliAds.Instance.initialize (false);
 		AdmobBigBannerAd.Instance.m_consent = false;
-		dilog.SetActive (false);
+		dialog.SetActive (false);
 	}
 	
 	public void Yes(){
@@ -60,6 +60,6 @@ public class ConsentScript : MonoBehaviour
 		AdmobBigBannerAd.Instance.m_consent = true;
 		ConsoliAds.Instance.initialize (true);
 
-		dilog.SetActive (false);
+		dialog.SetActive (false);
 	}
 }

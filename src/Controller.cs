@@ -410,7 +410,7 @@ public class Controller : MonoBehaviour
 			Instruction.enabled = true;
 
 			Instruction.text = "Try to snipe enemies with headshots";
-			StartCoroutine (ShowDialouge ());  
+			StartCoroutine (ShowDialogue ());  
 		} else if (gameStatus == "win") {
 			gameOverText.SetActive (false);
 			nextLevelBtn.SetActive (true);
@@ -427,14 +427,14 @@ public class Controller : MonoBehaviour
 					SupportUsBtn.SetActive (true);
 				}
 			}
-			StartCoroutine (ShowDialouge ()); 
+			StartCoroutine (ShowDialogue ()); 
 		} else if (gameStatus == "pause") {
 			winText.SetActive (false);
 			gameOverText.SetActive (false);
 			nextLevelBtn.SetActive (false);
 			Instruction.enabled = true;
 			Instruction.text = "Master Your sniping skills by killing enemies with headshots";
-			StartCoroutine (ShowDialouge2 ()); 
+			StartCoroutine (ShowDialogue2 ()); 
 		}
 	}
 
@@ -442,7 +442,7 @@ public class Controller : MonoBehaviour
 	/// WaitForSeconds runs on scaled time, so this delay only completes while Time.timeScale is
 	/// above zero.
 	/// </summary>
-	IEnumerator ShowDialouge ()
+	IEnumerator ShowDialogue ()
 	{
 		yield return new WaitForSeconds (2);
 		if (MiniMap) {
@@ -457,7 +457,7 @@ public class Controller : MonoBehaviour
 		dialogBox.SetActive (true);
 	}
 
-	IEnumerator ShowDialouge2 ()
+	IEnumerator ShowDialogue2 ()
 	{
 		yield return new WaitForSeconds (.5f);
 		if (MiniMap) {
